@@ -255,6 +255,7 @@ public partial class Reports_CombinedPortfolio : FT.BasePage
 
     public void ChangeDecimalPlaces(System.Web.UI.WebControls.Label LabelToChange, ref double Value)
     {
+        Value = (double)Math.Round((decimal)Value, 2, MidpointRounding.AwayFromZero);
     }
 
     protected void RefreshImageButton_Click(object sender, EventArgs e)

@@ -1,0 +1,7 @@
+namespace FT.GenericBL
+{
+    public class User
+    {
+        public string ClientId { get; set; }
+    }
+}

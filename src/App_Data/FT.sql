@@ -1,0 +1,3 @@
+CREATE TABLE Holdings (ClientId TEXT NOT NULL, Symbol TEXT NOT NULL, Quantity INTEGER NOT NULL, AveragePrice REAL NOT NULL, PRIMARY KEY (ClientId, Symbol));
+CREATE TABLE TodaysTrades (ClientId TEXT NOT NULL, Symbol TEXT NOT NULL, Quantity INTEGER NOT NULL, Price REAL NOT NULL);
+CREATE TABLE Quotes (Symbol TEXT PRIMARY KEY, LastTradedPrice REAL NOT NULL, PreviousClose REAL NOT NULL);
