@@ -21,7 +21,7 @@ show() {
 }
 open() { show "$(curl -s -L -b "$tmp/$1" -c "$tmp/$1" "$2")"; }
 refresh() {
-    local field; field() { grep -o "id=\"$1\" value=\"[^\"]*" <<<"$page" | cut -d'"' -f4; }
+    field() { grep -o "id=\"$1\" value=\"[^\"]*" <<<"$page" | cut -d'"' -f4; }
     show "$(curl -s -w '%{http_code}' -b "$tmp/$1" "$url" --data-urlencode "__VIEWSTATE=$(field __VIEWSTATE)" \
         --data-urlencode "__EVENTVALIDATION=$(field __EVENTVALIDATION)" -d 'RefreshImageButton.x=5&RefreshImageButton.y=5')"
 }
