@@ -30,7 +30,7 @@ check() {
 }
 signin() { open "$1" "http://127.0.0.1:8080/stubs/Login.aspx?ClientId=$1"; }
 
-for i in $(seq 120); do curl -s -o /dev/null "$url" && break; sleep 1; done
+for i in $(seq 120); do curl -sf -o /dev/null "$url" && break; sleep 1; done
 
 # Job: open the report. ABC up (held 100 @ 90, bought 10 @ 102), XYZ down (held 50 @ 55, sold 20 @ 49), FLT unchanged.
 signin C1
