@@ -4,7 +4,7 @@
 set -u
 cd "$(dirname "$0")/.."
 tmp=$(mktemp -d) url=http://127.0.0.1:8080/Reports/CombinedPortfolio.aspx pass=0 fail=0
-cp -r start.sh src "$tmp"; rm -f "$tmp"/src/App_Data/FT.*
+cp -r start.sh src "$tmp"; rm -f "$tmp"/src/App_Data/FT.{db,log}
 db=$tmp/src/App_Data/FT.db
 sqlite3 "$db" < src/App_Data/FT.sql
 sqlite3 "$db" "INSERT INTO Quotes VALUES ('ABC',105,100),('XYZ',48.5,50),('FLT',20,20),('R1',1.004,1),('R2',1.004,1);
