@@ -60,12 +60,17 @@ check "POPUP with MenuId" 'value="POPUP"'
 open C1 "$url?FromSL=1"
 check "POPUP with FromSL" 'value="POPUP"'
 
-# Refresh while the database can't be read: the page still answers and the log names the handler.
+# Refresh while the database can't be read: the page still answers and the log names the handler,
+# also when many signed-in clients refresh at once.
+for i in $(seq 30); do signin "C$i"; done
 echo "not a database" > "$db"
+codes=$(for i in $(seq 30); do (refresh "C$i"; echo "${page: -3}") & done; wait)
 refresh C1
 check "page answers" "</html>200"
 page=$(cat "$tmp/src/App_Data/FT.log" 2>/dev/null)
 check "log line" "PortfolioNavigator.ascx lnkCombinedPortfolio_Click System.Exception: CombinedPortfolio"
+page="$(grep -c lnkCombinedPortfolio_Click <<<"$page") log lines, status $(sort -u <<<"$codes" | paste -sd,)."
+check "refreshes at once" "31 log lines, status 200."
 
 echo "$pass passed, $fail failed"
 [ "$fail" -eq 0 ]

@@ -6,10 +6,15 @@ namespace FT
 {
     public class LogWriter
     {
+        private static readonly object LogLock = new object();
+
         public static void WriteLog(string source, string method, string message)
         {
-            File.AppendAllText(Path.Combine(HttpRuntime.AppDomainAppPath, "App_Data", "FT.log"),
-                DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + source + " " + method + " " + message + Environment.NewLine);
+            lock (LogLock)
+            {
+                File.AppendAllText(Path.Combine(HttpRuntime.AppDomainAppPath, "App_Data", "FT.log"),
+                    DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + source + " " + method + " " + message + Environment.NewLine);
+            }
         }
     }
 }
