@@ -79,11 +79,11 @@ public partial class Reports_CombinedPortfolio : FT.BasePage
     {
         if (e.Row.RowType == System.Web.UI.WebControls.DataControlRowType.DataRow)
         {
-            System.Web.UI.WebControls.Label TempLabel = (System.Web.UI.WebControls.Label)e.Row.FindControl("LastTradedPriceLabel");
+            System.Web.UI.WebControls.Label LastTradedPriceLabel = (System.Web.UI.WebControls.Label)e.Row.FindControl("LastTradedPriceLabel");
 
-            if (!(string.IsNullOrEmpty(TempLabel.Text)) && (!double.IsNaN(Convert.ToDouble(TempLabel.Text))))
+            if (!(string.IsNullOrEmpty(LastTradedPriceLabel.Text)) && (!double.IsNaN(Convert.ToDouble(LastTradedPriceLabel.Text))))
             {
-                ((System.Web.UI.WebControls.Label)(e.Row.FindControl("LastTradedPriceLabel"))).Text = Convert.ToDouble(TempLabel.Text).ToString("0.00");
+                ((System.Web.UI.WebControls.Label)(e.Row.FindControl("LastTradedPriceLabel"))).Text = Convert.ToDouble(LastTradedPriceLabel.Text).ToString("0.00");
             }
 
             System.Web.UI.WebControls.Label PercentChangeLabel = (System.Web.UI.WebControls.Label)e.Row.FindControl("PercentChangeLabel");
