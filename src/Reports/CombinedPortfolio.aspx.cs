@@ -83,7 +83,7 @@ public partial class Reports_CombinedPortfolio : FT.BasePage
 
             if (!(string.IsNullOrEmpty(LastTradedPriceLabel.Text)) && (!double.IsNaN(Convert.ToDouble(LastTradedPriceLabel.Text))))
             {
-                ((System.Web.UI.WebControls.Label)(e.Row.FindControl("LastTradedPriceLabel"))).Text = Convert.ToDouble(LastTradedPriceLabel.Text).ToString("0.00");
+                LastTradedPriceLabel.Text = Convert.ToDouble(LastTradedPriceLabel.Text).ToString("0.00");
             }
 
             System.Web.UI.WebControls.Label PercentChangeLabel = (System.Web.UI.WebControls.Label)e.Row.FindControl("PercentChangeLabel");
@@ -95,8 +95,7 @@ public partial class Reports_CombinedPortfolio : FT.BasePage
 
             if (PercentChange > 0)
             {
-                PercentChangeLabel.Text = "+" + Convert.ToDouble(PercentChange).ToString("0.00");
-                ((System.Web.UI.WebControls.Label)(e.Row.FindControl("PercentChangeLabel"))).Text = PercentChangeLabel.Text;
+                PercentChangeLabel.Text = "+" + PercentChange.ToString("0.00");
             }
 
             System.Web.UI.WebControls.Label ActualChangeLabel = (System.Web.UI.WebControls.Label)e.Row.FindControl("ActualChangeLabel");
@@ -108,7 +107,7 @@ public partial class Reports_CombinedPortfolio : FT.BasePage
             }
             ChangeDecimalPlaces(ActualChangeLabel, ref ActualChange);
             ChangeColor(ActualChangeLabel, ActualChange);
-            ((System.Web.UI.WebControls.Label)(e.Row.FindControl("ActualChangeLabel"))).Text = Convert.ToDouble(ActualChange).ToString("0.00");
+            ActualChangeLabel.Text = ActualChange.ToString("0.00");
 
             System.Web.UI.WebControls.Label AverageBuyPriceLabel = (System.Web.UI.WebControls.Label)e.Row.FindControl("AverageBuyPriceLabel");
             double AverageBuyPrice = 0.00;
@@ -117,7 +116,7 @@ public partial class Reports_CombinedPortfolio : FT.BasePage
                 AverageBuyPrice = Convert.ToDouble(AverageBuyPriceLabel.Text);
             }
             ChangeDecimalPlaces(AverageBuyPriceLabel, ref AverageBuyPrice);
-            ((System.Web.UI.WebControls.Label)(e.Row.FindControl("AverageBuyPriceLabel"))).Text = Convert.ToDouble(AverageBuyPrice).ToString("0.00");
+            AverageBuyPriceLabel.Text = AverageBuyPrice.ToString("0.00");
 
 
             System.Web.UI.WebControls.Label PercentUnrealizedLabel = (System.Web.UI.WebControls.Label)e.Row.FindControl("PercentUnrealizedLabel");
@@ -128,7 +127,7 @@ public partial class Reports_CombinedPortfolio : FT.BasePage
             }
 
             ChangeDecimalPlaces(PercentUnrealizedLabel, ref PercentUnrealized);
-            ((System.Web.UI.WebControls.Label)(e.Row.FindControl("PercentUnrealizedLabel"))).Text = Convert.ToDouble(PercentUnrealized).ToString("0.00");
+            PercentUnrealizedLabel.Text = PercentUnrealized.ToString("0.00");
 
             System.Web.UI.WebControls.Label UnrealizedGainLossLabel= (System.Web.UI.WebControls.Label)e.Row.FindControl("UnrealizedGainLossLabel");
             double UnrealizedGainLoss = 0.00;
@@ -139,7 +138,7 @@ public partial class Reports_CombinedPortfolio : FT.BasePage
             ChangeDecimalPlaces(UnrealizedGainLossLabel, ref UnrealizedGainLoss);
             ChangeColor(UnrealizedGainLossLabel, UnrealizedGainLoss);
             totalGL += UnrealizedGainLoss;
-            ((System.Web.UI.WebControls.Label)(e.Row.FindControl("UnrealizedGainLossLabel"))).Text = Convert.ToDouble(UnrealizedGainLoss).ToString("0.00");
+            UnrealizedGainLossLabel.Text = UnrealizedGainLoss.ToString("0.00");
 
             System.Web.UI.WebControls.Label DailyGainLossLabel = (System.Web.UI.WebControls.Label)e.Row.FindControl("DailyGainLossLabel");
             double DailyGainLoss = 0.00;
@@ -151,7 +150,7 @@ public partial class Reports_CombinedPortfolio : FT.BasePage
             ChangeDecimalPlaces(DailyGainLossLabel, ref DailyGainLoss);
             ChangeColor(DailyGainLossLabel, DailyGainLoss);
             totalDailyGL += DailyGainLoss;
-            ((System.Web.UI.WebControls.Label)(e.Row.FindControl("DailyGainLossLabel"))).Text = Convert.ToDouble(DailyGainLoss).ToString("0.00");
+            DailyGainLossLabel.Text = DailyGainLoss.ToString("0.00");
 
             System.Web.UI.WebControls.Label QuantityLabel = (System.Web.UI.WebControls.Label)e.Row.FindControl("QuantityLabel");
             double Quantity = 0.00;
@@ -170,7 +169,7 @@ public partial class Reports_CombinedPortfolio : FT.BasePage
 
             ChangeDecimalPlaces(CurrentMarketValueLabel, ref CurrentMarketValue);
             totalCrntMktVal += CurrentMarketValue;
-            ((System.Web.UI.WebControls.Label)(e.Row.FindControl("CurrentMarketValueLabel"))).Text = Convert.ToDouble(CurrentMarketValue).ToString("0.00");
+            CurrentMarketValueLabel.Text = CurrentMarketValue.ToString("0.00");
 
             System.Web.UI.WebControls.Label InvestmentCostLabel = (System.Web.UI.WebControls.Label)e.Row.FindControl("InvestmentCostLabel");
             double InvestmentCost = 0.00;
@@ -181,7 +180,7 @@ public partial class Reports_CombinedPortfolio : FT.BasePage
 
             ChangeDecimalPlaces(InvestmentCostLabel, ref InvestmentCost);
             totalInvstCost += InvestmentCost;
-            ((System.Web.UI.WebControls.Label)(e.Row.FindControl("InvestmentCostLabel"))).Text = Convert.ToDouble(InvestmentCost).ToString("0.00");
+            InvestmentCostLabel.Text = InvestmentCost.ToString("0.00");
 
             System.Web.UI.WebControls.Image ImageLabel = (System.Web.UI.WebControls.Image)e.Row.FindControl("ImageLabel");
             ChangeImage(ImageLabel, ActualChange);
