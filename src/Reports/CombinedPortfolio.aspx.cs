@@ -265,18 +265,18 @@ public partial class Reports_CombinedPortfolio : FT.BasePage
 
             if (Request.QueryString["MenuId"] != null)
             {
-                Extra = "?MenuId=" + Request.QueryString["MenuId"].ToString();
+                Extra = "?MenuId=" + Request.QueryString["MenuId"];
             }
             if (Request.QueryString["FromSL"] != null)
             {
                 if (!String.IsNullOrEmpty(Extra))
                 {
-                    Extra = Extra + "&FromSL=" + Request.QueryString["FromSL"].ToString();
+                    Extra = Extra + "&FromSL=" + Request.QueryString["FromSL"];
                 }
 
                 else
                 {
-                    Extra = "?FromSL=" + Request.QueryString["FromSL"].ToString();
+                    Extra = "?FromSL=" + Request.QueryString["FromSL"];
                 }
             }
 
