@@ -72,7 +72,7 @@ public partial class Reports_CombinedPortfolio : FT.BasePage
         {
             NoDataLabel.Text = "No Stocks Available";
         }
-        Div.Attributes.Add("onscroll", "setonScroll	(this,'" + GridView1.ClientID + "');");
+        Div.Attributes.Add("onscroll", "setonScroll(this,'" + GridView1.ClientID + "');");
     }
 
     protected void GridView1_RowDataBound(object sender, System.Web.UI.WebControls.GridViewRowEventArgs e)
